@@ -23,16 +23,15 @@ public class StartTests
             if (started == null)
                 return;
             timer.Stop();
-            shown = new[] { started.Text, started.Icon.Width.ToString() }.Concat(
+            shown = new[] { started.Text, started.Icon.Width.ToString(), Find<GridControl>(started, "GridControl_InstalledSoftware").Visible.ToString() }.Concat(
                 new[] { "LinkLabel1", "btnExportList", "btnPEscan", "chkboxHideMicrosoft", "chkboxIncludeSystemComponents", "btnUninstall", "btnScan" }
                     .Select(name => Find<Control>(started, name).Text)).ToArray();
-            Assert.True(Find<GridControl>(started, "GridControl_InstalledSoftware").Visible);
             started.Close();
         };
         timer.Start();
         typeof(Form1).Assembly.EntryPoint.Invoke(null, null);
 
-        Assert.Equal(new[] { "Installed Software (PE)", "16", "© Northwind Tools", "Export List", "PE Scan", "Hide Microsoft", "Include System Components", "Uninstall", "Scan" }, shown);
+        Assert.Equal(new[] { "Installed Software (PE)", "16", "True", "© Northwind Tools", "Export List", "PE Scan", "Hide Microsoft", "Include System Components", "Uninstall", "Scan" }, shown);
     }
 }
 
