@@ -227,9 +227,8 @@ namespace Installed_Software_PE
             DestKey3 = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
             DestKey4 = @"";
             GetAppsAndShowInGrid();
-            // Each scan starts with entries whose SystemComponent is 1 hidden, whatever the
-            // checkboxes show. The checkbox handler replaces this filter only on its next change.
-            GridView_InstalledSoftware.ActiveFilterString = "Not[SystemComponent] = 1";
+            // Each scan starts with the filter that the checkboxes show.
+            InstalledSoftware_chkbox_CheckedChanged(sender, e);
             btnScan.Enabled = true;
             CloseProgressPanel(Handle2);
         }
@@ -253,7 +252,7 @@ namespace Installed_Software_PE
             DestKey3 = @"";
             DestKey4 = @"Host_User\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
             GetAppsAndShowInGrid();
-            GridView_InstalledSoftware.ActiveFilterString = "Not[SystemComponent] = 1";
+            InstalledSoftware_chkbox_CheckedChanged(sender, e);
             btnPEscan.Enabled = true;
             CloseProgressPanel(Handle2);
         }
@@ -354,7 +353,8 @@ namespace Installed_Software_PE
             GridView_InstalledSoftware.OptionsView.EnableAppearanceEvenRow = true;
             GridView_InstalledSoftware.OptionsView.EnableAppearanceOddRow = true;
             // The count summary gives each group row its number of entries when the user groups by
-            // a column.
+            // a column. Clearing first keeps a rescan from adding a second count.
+            GridView_InstalledSoftware.GroupSummary.Clear();
             GridView_InstalledSoftware.GroupSummary.Add(DevExpress.Data.SummaryItemType.Count, string.Empty);
             GridView_InstalledSoftware.OptionsSelection.EnableAppearanceFocusedCell = false;
             GridView_InstalledSoftware.FocusRectStyle = DrawFocusRectStyle.RowFullFocus;
@@ -379,8 +379,8 @@ namespace Installed_Software_PE
                     InstalledSoftwareClass.Name = app.Name;
                     InstalledSoftwareClass.Publisher = app.Publisher;
                     InstalledSoftwareClass.Version = app.DisplayVersion;
-                    // Quotes are removed so the path reads plainly and reaches Process.Start as
-                    // one string on uninstall.
+                    // Quotes are removed so the path reads plainly; on uninstall it is split into
+                    // the file to run and its arguments.
                     InstalledSoftwareClass.UninstallPath = app.UnInstallPath.Replace(@"""", @"");
 
                     // Install date order: an empty value, or one that is not a plain number, falls
@@ -471,11 +471,10 @@ namespace Installed_Software_PE
                 }
 
                 // File.GetLastWriteTime does not throw for a missing file; it returns 1 January
-                // 1601 UTC in local time. A result whose text is 01/01/1601 is treated as no date.
-                // The text uses the current culture's short date pattern, which Conversions.ToDate
-                // in the caller reads back.
+                // 1601 UTC in local time, which is treated as no date. The text uses the current
+                // culture's short date pattern, which Conversions.ToDate in the caller reads back.
                 string strdate = Conversions.ToString(File.GetLastWriteTime(filepath).ToShortDateString());
-                if (strdate != "01/01/1601")
+                if (File.GetLastWriteTimeUtc(filepath) != DateTime.FromFileTimeUtc(0))
                 {
                     functionReturnValue = strdate;
                 }
@@ -517,9 +516,19 @@ namespace Installed_Software_PE
 
                 else
                 {
-                    // Runs only after Yes, passing the quote-free uninstall string as the file
-                    // name.
-                    Process.Start(Conversions.ToString(NewLateBinding.LateGet(uninstallrow, null, "uninstallpath", new object[] { }, null, null, null)));
+                    // Runs only after Yes. The quote-free uninstall string is the file to run up to
+                    // its first ".exe ", and the arguments after it.
+                    string uninstallpath = Conversions.ToString(NewLateBinding.LateGet(uninstallrow, null, "uninstallpath", new object[] { }, null, null, null));
+                    int fileEnd = uninstallpath.IndexOf(".exe ", StringComparison.OrdinalIgnoreCase);
+                    if (fileEnd < 0)
+                    {
+                        Process.Start(uninstallpath);
+                    }
+
+                    else
+                    {
+                        Process.Start(uninstallpath.Substring(0, fileEnd + 4), uninstallpath.Substring(fileEnd + 5));
+                    }
                 }
             }
 

@@ -108,13 +108,13 @@ public class Form1Tests : IDisposable
     {
         Assert.StartsWith("Error: ", Answer(() => Click(form, "btnUninstall"), Press("OK")));
         var mark = Path.Combine(Home, "uninstalled");
-        AddEntry(Registry.LocalMachine, Native, "DisplayName", "Tool", "UninstallString", Script("uninstall.sh", "touch " + mark));
+        AddEntry(Registry.LocalMachine, Native, "DisplayName", "Tool", "UninstallString", "\"" + Script("uninstall.exe", "touch \"$2\"") + "\" /S " + mark);
         Click(form, "btnScan");
 
         Assert.StartsWith("Uninstall Confirmation: Are you sure you want to run the following uninstall?", Answer(() => Click(form, "btnUninstall"), Press("No")));
         Thread.Sleep(500);
         Assert.False(File.Exists(mark));
-        Answer(() => Click(form, "btnUninstall"), Press("Yes"));
+        Assert.DoesNotContain("\nError: ", Answer(() => Click(form, "btnUninstall"), Press("Yes")));
         Assert.True(SpinWait.SpinUntil(() => File.Exists(mark), 5000));
     }
 

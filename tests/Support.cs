@@ -65,20 +65,25 @@ internal static class Support
 
     internal static string[] Names(Form form) => Rows(form).Select(r => r.Name).ToArray();
 
-    // Runs click; the modal dialog it opens is handed to answer. Returns the dialog's caption and,
-    // for a message box, its text; null when no dialog opened.
+    // Runs click; the first modal dialog it opens is handed to answer, and any later one is closed.
+    // Returns each dialog's caption and, for a message box, its text, a line each; null when no
+    // dialog opened.
     internal static string Answer(Action click, Action<Form> answer)
     {
         string seen = null;
+        var dialogs = new List<Form>();
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
-            var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !dialogs.Contains(f));
             if (dialog == null)
                 return;
-            timer.Stop();
-            seen = dialog.Text + ": " + dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog);
-            answer(dialog);
+            dialogs.Add(dialog);
+            seen += (seen == null ? "" : "\n") + dialog.Text + ": " + dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog);
+            if (dialogs.Count == 1)
+                answer(dialog);
+            else
+                dialog.Close();
         };
         timer.Start();
         click();
