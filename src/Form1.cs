@@ -473,8 +473,9 @@ namespace Installed_Software_PE
                 // File.GetLastWriteTime does not throw for a missing file; it returns 1 January
                 // 1601 UTC in local time, which is treated as no date. The text uses the current
                 // culture's short date pattern, which Conversions.ToDate in the caller reads back.
-                string strdate = Conversions.ToString(File.GetLastWriteTime(filepath).ToShortDateString());
-                if (File.GetLastWriteTimeUtc(filepath) != DateTime.FromFileTimeUtc(0))
+                var lastWriteTime = File.GetLastWriteTime(filepath);
+                string strdate = Conversions.ToString(lastWriteTime.ToShortDateString());
+                if (lastWriteTime.ToUniversalTime() != DateTime.FromFileTimeUtc(0))
                 {
                     functionReturnValue = strdate;
                 }
