@@ -10,7 +10,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraSplashScreen;
-using Installed_Software_PE;
 
 namespace Installed_Software_PE
 {
@@ -73,7 +72,6 @@ namespace Installed_Software_PE
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                var exception1 = exception;
                 ProjectData.ClearProjectError();
             }
 
@@ -98,7 +96,6 @@ namespace Installed_Software_PE
             catch (Exception exception2)
             {
                 ProjectData.SetProjectError(exception2);
-                var exception3 = exception2;
                 ProjectData.ClearProjectError();
             }
 
@@ -123,7 +120,6 @@ namespace Installed_Software_PE
             catch (Exception exception4)
             {
                 ProjectData.SetProjectError(exception4);
-                var exception5 = exception4;
                 ProjectData.ClearProjectError();
             }
 
@@ -149,7 +145,6 @@ namespace Installed_Software_PE
             catch (Exception exception6)
             {
                 ProjectData.SetProjectError(exception6);
-                var exception7 = exception6;
                 ProjectData.ClearProjectError();
             }
 
@@ -404,22 +399,18 @@ namespace Installed_Software_PE
                         {
                             // "20190315" gives 15 March 2019. "20191503" fails here because 15 is
                             // not a month, and the fallback parses it as 15 March 2019.
-                            var inDate = DateTime.ParseExact(app.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture);
-                            InstalledSoftwareClass.InstallDate = inDate;
+                            InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture);
                         }
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            var ex1 = ex;
                             try
                             {
-                                var inDate2 = DateTime.ParseExact(app.InstallDate, "yyyyddMM", CultureInfo.InvariantCulture);
-                                InstalledSoftwareClass.InstallDate = inDate2;
+                                InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyddMM", CultureInfo.InvariantCulture);
                             }
                             catch (Exception ex2)
                             {
                                 ProjectData.SetProjectError(ex2);
-                                var ex3 = ex2;
                                 InstalledSoftwareClass.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
                                 ProjectData.ClearProjectError();
                             }
@@ -474,10 +465,9 @@ namespace Installed_Software_PE
                 // 1601 UTC in local time, which is treated as no date. The text uses the current
                 // culture's short date pattern, which Conversions.ToDate in the caller reads back.
                 var lastWriteTime = File.GetLastWriteTime(filepath);
-                string strdate = Conversions.ToString(lastWriteTime.ToShortDateString());
                 if (lastWriteTime.ToUniversalTime() != DateTime.FromFileTimeUtc(0))
                 {
-                    functionReturnValue = strdate;
+                    functionReturnValue = lastWriteTime.ToShortDateString();
                 }
                 return functionReturnValue;
             }
@@ -487,7 +477,6 @@ namespace Installed_Software_PE
                 // Any failure, such as illegal path characters, returns null in the same way as a
                 // missing file.
                 ProjectData.SetProjectError(exception);
-                var exception8 = exception;
                 ProjectData.ClearProjectError();
             }
 
@@ -536,8 +525,7 @@ namespace Installed_Software_PE
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                var exception1 = exception;
-                MessageBox.Show(exception1.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 ProjectData.ClearProjectError();
             }
         }
@@ -699,8 +687,7 @@ namespace Installed_Software_PE
             catch (Exception exception)
             {
                 ProjectData.SetProjectError(exception);
-                var exception1 = exception;
-                MessageBox.Show("Error Exporting: " + exception1.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Error Exporting: " + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 ProjectData.ClearProjectError();
             }
         }
