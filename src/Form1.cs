@@ -69,10 +69,8 @@ namespace Installed_Software_PE
                         EstimatedSize = Conversions.ToLong(Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64).OpenSubKey(DestKey1 + appKey + @"\").GetValue("EstimatedSize"))
                     });
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(exception);
-                ProjectData.ClearProjectError();
             }
 
             try
@@ -93,10 +91,8 @@ namespace Installed_Software_PE
                     });
             }
 
-            catch (Exception exception2)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(exception2);
-                ProjectData.ClearProjectError();
             }
 
             try
@@ -117,10 +113,8 @@ namespace Installed_Software_PE
                     });
             }
 
-            catch (Exception exception4)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(exception4);
-                ProjectData.ClearProjectError();
             }
 
             try
@@ -142,10 +136,8 @@ namespace Installed_Software_PE
                     });
             }
 
-            catch (Exception exception6)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(exception6);
-                ProjectData.ClearProjectError();
             }
 
             // Order follows the four locations and their subkeys; the grid sorts by Name
@@ -401,20 +393,16 @@ namespace Installed_Software_PE
                             // not a month, and the fallback parses it as 15 March 2019.
                             InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                            ProjectData.SetProjectError(ex);
                             try
                             {
                                 InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyddMM", CultureInfo.InvariantCulture);
                             }
-                            catch (Exception ex2)
+                            catch (Exception)
                             {
-                                ProjectData.SetProjectError(ex2);
                                 InstalledSoftwareClass.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
-                                ProjectData.ClearProjectError();
                             }
-                            ProjectData.ClearProjectError();
                         }
                     }
 
@@ -472,12 +460,10 @@ namespace Installed_Software_PE
                 return functionReturnValue;
             }
 
-            catch (Exception exception)
+            catch (Exception)
             {
                 // Any failure, such as illegal path characters, returns null in the same way as a
                 // missing file.
-                ProjectData.SetProjectError(exception);
-                ProjectData.ClearProjectError();
             }
 
             return functionReturnValue;
@@ -524,9 +510,7 @@ namespace Installed_Software_PE
 
             catch (Exception exception)
             {
-                ProjectData.SetProjectError(exception);
                 MessageBox.Show(exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
             }
         }
 
@@ -686,9 +670,7 @@ namespace Installed_Software_PE
             }
             catch (Exception exception)
             {
-                ProjectData.SetProjectError(exception);
                 MessageBox.Show("Error Exporting: " + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                ProjectData.ClearProjectError();
             }
         }
 
