@@ -35,7 +35,7 @@ namespace Installed_Software_PE
             MaximizeBox = false;
         }
 
-        private DevExpress.XtraSplashScreen.IOverlaySplashScreenHandle Handle2;
+        private DevExpress.XtraSplashScreen.IOverlaySplashScreenHandle ProgressPanelHandle;
 
         /// <summary>
         ///  Scan Registry Settings
@@ -198,7 +198,7 @@ namespace Installed_Software_PE
         private void Btn_Scan_Click(object sender, EventArgs e)
         {
             btnScan.Enabled = false;
-            Handle2 = ShowProgressPanel(this);
+            ProgressPanelHandle = ShowProgressPanel(this);
             // Clearing the list and unbinding first keeps a rescan from showing old rows. Clearing
             // the columns keeps ConfigureGrid's AddField calls from adding a second set.
             InstalledSoftwareCollection.Clear();
@@ -217,7 +217,7 @@ namespace Installed_Software_PE
             // Each scan starts with the filter that the checkboxes show.
             InstalledSoftware_chkbox_CheckedChanged(sender, e);
             btnScan.Enabled = true;
-            CloseProgressPanel(Handle2);
+            CloseProgressPanel(ProgressPanelHandle);
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Installed_Software_PE
         private void btnPEscan_Click(object sender, EventArgs e)
         {
             btnPEscan.Enabled = false;
-            Handle2 = ShowProgressPanel(this);
+            ProgressPanelHandle = ShowProgressPanel(this);
             InstalledSoftwareCollection.Clear();
             GridControl_InstalledSoftware.DataSource = null;
             GridView_InstalledSoftware.Columns.Clear();
@@ -241,7 +241,7 @@ namespace Installed_Software_PE
             GetAppsAndShowInGrid();
             InstalledSoftware_chkbox_CheckedChanged(sender, e);
             btnPEscan.Enabled = true;
-            CloseProgressPanel(Handle2);
+            CloseProgressPanel(ProgressPanelHandle);
         }
 
         /// <summary>
