@@ -362,13 +362,13 @@ namespace Installed_Software_PE
 
                 else
                 {
-                    var InstalledSoftwareClass = new InstalledSoftware();
-                    InstalledSoftwareClass.Name = app.Name;
-                    InstalledSoftwareClass.Publisher = app.Publisher;
-                    InstalledSoftwareClass.Version = app.DisplayVersion;
+                    var installedSoftware = new InstalledSoftware();
+                    installedSoftware.Name = app.Name;
+                    installedSoftware.Publisher = app.Publisher;
+                    installedSoftware.Version = app.DisplayVersion;
                     // Quotes are removed so the path reads plainly; on uninstall it is split into
                     // the file to run and its arguments.
-                    InstalledSoftwareClass.UninstallPath = app.UnInstallPath.Replace(@"""", @"");
+                    installedSoftware.UninstallPath = app.UnInstallPath.Replace(@"""", @"");
 
                     // Install date order: an empty value, or one that is not a plain number, falls
                     // back to the uninstaller's file date. A number is tried as yyyyMMdd, then as
@@ -377,12 +377,12 @@ namespace Installed_Software_PE
                     {
                         // GetDateFromFile returns null when it finds no date; Conversions.ToDate
                         // turns that null into the default DateTime instead of throwing.
-                        InstalledSoftwareClass.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
+                        installedSoftware.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
                     }
 
                     else if (app.InstallDate.Contains("/") | !Versioned.IsNumeric(app.InstallDate))
                     {
-                        InstalledSoftwareClass.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
+                        installedSoftware.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
                     }
                     
                     else
@@ -391,31 +391,31 @@ namespace Installed_Software_PE
                         {
                             // "20190315" gives 15 March 2019. "20191503" fails here because 15 is
                             // not a month, and the fallback parses it as 15 March 2019.
-                            InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture);
+                            installedSoftware.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture);
                         }
                         catch (Exception)
                         {
                             try
                             {
-                                InstalledSoftwareClass.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyddMM", CultureInfo.InvariantCulture);
+                                installedSoftware.InstallDate = DateTime.ParseExact(app.InstallDate, "yyyyddMM", CultureInfo.InvariantCulture);
                             }
                             catch (Exception)
                             {
-                                InstalledSoftwareClass.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
+                                installedSoftware.InstallDate = Conversions.ToDate(GetDateFromFile(app.UnInstallPath));
                             }
                         }
                     }
 
-                    InstalledSoftwareClass.SystemComponent = app.SystemComponent;
+                    installedSoftware.SystemComponent = app.SystemComponent;
 
                     // A size of 0 means there was no EstimatedSize value, so the property stays
                     // null and the cell is blank.
                     if (app.EstimatedSize != 0)
                     {
-                        InstalledSoftwareClass.EstimatedSize = ConvertSizeFromKb(app.EstimatedSize);
+                        installedSoftware.EstimatedSize = ConvertSizeFromKb(app.EstimatedSize);
                     }
 
-                    InstalledSoftwareCollection.Add(InstalledSoftwareClass);
+                    InstalledSoftwareCollection.Add(installedSoftware);
                 }
             }
 
